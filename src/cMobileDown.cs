@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class cMobileDown : MonoBehaviour {
+
+    public float input = 0.0f;
+    bool pressing = false;
+
+    public float sensitivity = 3.0f;
+
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    void OnPress(bool isPressed)
+    {
+        if (isPressed)
+        {
+            pressing = true;
+        }
+        else
+        {
+            pressing = false;
+        }
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+        cBikeGlobal.m_mobileDown = pressing;
+    }
+}
