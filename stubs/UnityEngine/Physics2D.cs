@@ -136,7 +136,7 @@ namespace UnityEngine
 			set { body().AngularVelocity = Physics2D.radians(value); }
 		}
 
-		public void AddForce(Vector2 force) { body().ApplyForce(Physics2D.toA(force)); }
+		public void AddForce(Vector2 force) { body().ApplyForce(Physics2D.toA(force), m_body.WorldCenter); }
 
 		internal void push()
 		{
@@ -210,6 +210,9 @@ namespace UnityEngine
 
 		internal virtual float localRadius() { return 0f; }
 
+		/// <summary>Unity's default friction.</summary>
+		internal virtual float friction() { return 0.4f; }
+
 		public Bounds bounds
 		{
 			get
@@ -257,6 +260,7 @@ namespace UnityEngine
 				s.Density = isTrigger ? 0f : 1f;
 				m_fixture = body.CreateFixture(s);
 				m_fixture.Tag = this;
+				m_fixture.Friction = friction();
 				m_owner = owner;
 				m_builtScale = scale;
 				m_dirty = false;
@@ -302,6 +306,9 @@ namespace UnityEngine
 		internal override Vector2[] localPoints() { return new Vector2[] { new Vector2() }; }
 
 		internal override float localRadius() { return radius; }
+
+		/// <summary>A circle stands for a wheel, which rolls where Unity would hinge it: it slides freely.</summary>
+		internal override float friction() { return 0f; }
 
 		internal override Shape shape(Vertices vertices, float scale)
 		{
