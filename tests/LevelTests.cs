@@ -1,0 +1,66 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Xml;
+using UnityEngine;
+using Xunit;
+
+public class LevelTests
+{
+	[Fact]
+	public void ALevelFileBuildsTheTerrainThroughItsPointsAndPlacesTheFinish()
+	{
+		Play.start("GenerateLevel", level: 2);
+		XmlDocument file = new XmlDocument();
+		file.LoadXml(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources/LevelsXml/level02.xml")));
+		Vector2[] ground = Play.find("LevelGenerator/Terrain").GetComponent<EdgeCollider2D>().points;
+		XmlNodeList points = file.GetElementsByTagName("p");
+		Assert.Equal(points.Count + 2, ground.Length);
+		for (int i = 0; i < points.Count; i++)
+			Assert.Equal(new Vector2(float.Parse(points[i].Attributes["x"].Value), float.Parse(points[i].Attributes["y"].Value)), ground[i + 1]);
+		XmlAttributeCollection finish = file.GetElementsByTagName("finishPos")[0].Attributes;
+		Assert.Equal(float.Parse(finish["x"].Value), Play.find("LevelGenerator/Finish").transform.position.x);
+		Vector2 a = ground[4], b = ground[5];
+		RaycastHit2D hit = Physics2D.Raycast(new Vector2((a.x + b.x) / 2, 1000), new Vector2(0, -1), 10000);
+		Assert.Equal((a.y + b.y) / 2, hit.point.y, 3);
+	}
+
+	[Fact]
+	public void AGeneratedLevelSavedAndLoadedBackKeepsItsDecorationsAndObstacles()
+	{
+		Play.start("Menu");
+		Directory.SetCurrentDirectory(Application.persistentDataPath);
+		Play.run("generate 5 level05.xml");
+		string[] decor = placed("Decorations"), obstacles = placed("Obstacles");
+		Assert.Contains(decor, d => d.StartsWith("Statue"));
+		Assert.NotEmpty(obstacles);
+		Play.start("Menu");
+		Scenes.levelGenerator().createLevel_LoadFromFile(5, false);
+		Assert.Equal(decor, placed("Decorations"));
+		Assert.Equal(obstacles, placed("Obstacles"));
+	}
+
+	static string[] placed(string container)
+	{
+		return GameObject.Find(container).transform.Cast<Transform>()
+			.Select(t => t.name.Replace("(Clone)", string.Empty).Replace("EyeCandies/", string.Empty) + t.position + t.eulerAngles).ToArray();
+	}
+
+	[Fact]
+	public void AGeneratedLevelHoldsItsPhysicsObjectsAboveTheGroundAtThePacksDistances()
+	{
+		Play.start("Menu");
+		cLevelGenerator gen = Scenes.levelGenerator();
+		gen.createLevel_GenerateNew(3);
+		Transform[] objs = GameObject.Find("Physics Objects").transform.Cast<Transform>().ToArray();
+		Assert.True(objs.Length > 5);
+		foreach (Transform t in objs)
+			t.gameObject.SetActive(false);
+		for (int i = 0; i < objs.Length; i++)
+		{
+			Vector3 p = objs[i].position;
+			Assert.Equal(Physics2D.Raycast(new Vector2(p.x, 1000), new Vector2(0, -1), 10000).point.y + 50, p.y, 3);
+			if (i > 0) Assert.InRange(p.x - objs[i - 1].position.x, gen.m_physicsObjects.m_minDist, gen.m_physicsObjects.m_maxDist);
+		}
+	}
+}
