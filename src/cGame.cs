@@ -486,6 +486,7 @@ public class cGame : MonoBehaviour
         car.m_isDead = false;
 
         cBikeAnim bikeAnim = bikePref.GetComponent<cBikeAnim>();
+        bikeAnim.m_spriteIndex = spriteIndex;
 
         car.gameObject.name = name;
         if (isHuman)

@@ -169,6 +169,7 @@ public class cLevelGenerator : MonoBehaviour {
 
         //OBSTACLES!
         generateObstacles(groundPoints, m_slopesObstacles, m_middleObstacles, m_singleObstacles, dif);
+        generatePhysicsObjects(groundPoints, m_physicsObjects, dif);
 
         m_start.transform.position = new Vector3(groundPoints[0].x + 50, groundPoints[0].y, 0);
                

@@ -47,7 +47,7 @@ public class cMainMenuMobile : MonoBehaviour {
             }
         }
 
-        activateBike(cBikeGlobal.m_curBikeIndex);
+        activateBike(cBikeGlobal.m_curBikeIndex - 1);
 
        
     }
@@ -131,7 +131,7 @@ public class cMainMenuMobile : MonoBehaviour {
 
     void activateBike(int bikeIndex)
     {
-        cBikeGlobal.m_curBikeIndex = bikeIndex;
+        cBikeGlobal.m_curBikeIndex = bikeIndex + 1;
         for (int i = 0; i < m_bikesObjs.Length; i++)
         {
             GameObject checkbx = m_bikesObjs[i].transform.FindChild("Button").gameObject;

@@ -15,5 +15,6 @@ public class cQuitListener : MonoBehaviour
 	void OnApplicationQuit ()
 	{
 		string url = "http://www.portal.example/stats/crazy-monster-trucks.html";
+		Application.OpenURL (url);
 	}
 }
