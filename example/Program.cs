@@ -55,13 +55,13 @@ public static class Program
 
 	class MissingObjectException : Exception
 	{
-		public MissingObjectException(string path) : base("No such object: " + path) { }
+		public MissingObjectException(string message) : base(message) { }
 	}
 
 	static GameObject active(string path)
 	{
 		GameObject go = GameObject.Find(path);
-		if (go == null) throw new MissingObjectException(path);
+		if (go == null) throw new MissingObjectException("No active object at " + path);
 		return go;
 	}
 
@@ -69,7 +69,7 @@ public static class Program
 	public static string show(string path)
 	{
 		GameObject go = Scenes.find(path);
-		if (go == null) throw new MissingObjectException(path);
+		if (go == null) throw new MissingObjectException("No object at " + path);
 		string s = path + ": " + (go.activeInHierarchy ? "active" : "inactive");
 		if (go.GetComponent<UILabel>() != null) s += ", text \"" + go.GetComponent<UILabel>().text + "\"";
 		if (go.GetComponent<UISlider>() != null) s += ", value " + go.GetComponent<UISlider>().sliderValue.ToString("0.00");

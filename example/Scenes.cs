@@ -206,9 +206,9 @@ public static class Scenes
 		gen.m_physicsObjects.m_objs[0].m_prefab.AddComponent<Rigidbody2D>();
 		gen.m_inFrontDecors = decorations("Grass", "Stone");
 		gen.m_behindDecors = decorations("Tree", "Bush");
-		gen.m_slopesObstacles = obstacles("Ramp", 4);
-		gen.m_middleObstacles = obstacles("Log", 2, "Barrel", 1);
-		gen.m_singleObstacles = obstacles("Rock", 2);
+		gen.m_slopesObstacles = obstacles("Ramp");
+		gen.m_middleObstacles = obstacles("Log", "Barrel");
+		gen.m_singleObstacles = obstacles("Rock");
 		return gen;
 	}
 
@@ -221,11 +221,11 @@ public static class Scenes
 		return pack;
 	}
 
-	static cObstaclesPack obstacles(params object[] namesAndWidths)
+	static cObstaclesPack obstacles(params string[] names)
 	{
-		cObstaclesPack pack = new cObstaclesPack { m_obstacles = new cObstacles[namesAndWidths.Length / 2] };
-		for (int i = 0; i < pack.m_obstacles.Length; i++)
-			pack.m_obstacles[i] = new cObstacles { prefab = prefab("Worlds/" + namesAndWidths[2 * i], (int)namesAndWidths[2 * i + 1], 0.5f) };
+		cObstaclesPack pack = new cObstaclesPack { m_obstacles = new cObstacles[names.Length] };
+		for (int i = 0; i < names.Length; i++)
+			pack.m_obstacles[i] = new cObstacles { prefab = prefab("Worlds/" + names[i], 2, 0.5f) };
 		return pack;
 	}
 

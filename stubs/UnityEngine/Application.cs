@@ -89,7 +89,7 @@ namespace UnityEngine
 		public static float timeScale = 1f;
 	}
 
-	public enum KeyCode { None, Space, Escape, UpArrow, DownArrow, LeftArrow, RightArrow, A, D, H, O, S, W, F2 }
+	public enum KeyCode { Space, Escape, UpArrow, DownArrow, LeftArrow, RightArrow, A, D, H, O, S, W, F2 }
 
 	public static class Input
 	{

@@ -17,20 +17,17 @@ namespace UnityEngine
 		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-		public override string ToString() { return "(" + x + ", " + y + ")"; }
 	}
 
 	public struct Vector3
 	{
 		public float x, y, z;
 
-		public Vector3(float x, float y) : this(x, y, 0) { }
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
-		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
 		public override string ToString() { return "(" + x + ", " + y + ", " + z + ")"; }
 	}
 
@@ -58,10 +55,7 @@ namespace UnityEngine
 
 	public struct Bounds
 	{
-		public Vector3 center;
 		public Vector3 size;
-
-		public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
 	}
 
 	public static class Mathf

@@ -126,7 +126,6 @@ namespace UnityEngine
 		public Vector2 velocity
 		{
 			get { return body() == null ? new Vector2() : new Vector2(m_body.LinearVelocity.X, m_body.LinearVelocity.Y); }
-			set { body().LinearVelocity = Physics2D.toA(value); }
 		}
 
 		/// <summary>Degrees a second, as in Unity.</summary>
@@ -225,7 +224,7 @@ namespace UnityEngine
 					min = new Vector2(Math.Min(min.x, p.x - r), Math.Min(min.y, p.y - r));
 					max = new Vector2(Math.Max(max.x, p.x + r), Math.Max(max.y, p.y + r));
 				}
-				return new Bounds((min + max) * 0.5f, max - min);
+				return new Bounds { size = max - min };
 			}
 		}
 
