@@ -232,8 +232,7 @@ public static class Scenes
 	/// <summary>A placeholder prefab with a sprite, and a box collider where it has a width.</summary>
 	static GameObject prefab(string path, float width, float height)
 	{
-		GameObject p = obj(path.Substring(path.LastIndexOf('/') + 1), null);
-		s_roots.Remove(p);
+		GameObject p = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
 		p.AddComponent<SpriteRenderer>();
 		if (width > 0)
 			p.AddComponent<BoxCollider2D>().size = new Vector2(width, height);
