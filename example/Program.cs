@@ -71,9 +71,12 @@ public static class Program
 		GameObject go = Scenes.find(path);
 		if (go == null) throw new MissingObjectException("No object at " + path);
 		string s = path + ": " + (go.activeInHierarchy ? "active" : "inactive");
-		if (go.GetComponent<UILabel>() != null) s += ", text \"" + go.GetComponent<UILabel>().text + "\"";
-		if (go.GetComponent<UISlider>() != null) s += ", value " + go.GetComponent<UISlider>().sliderValue.ToString("0.00");
-		if (go.GetComponent<UICheckbox>() != null) s += ", " + (go.GetComponent<UICheckbox>().isChecked ? "checked" : "unchecked");
+		UILabel label = go.GetComponent<UILabel>();
+		UISlider slider = go.GetComponent<UISlider>();
+		UICheckbox checkbox = go.GetComponent<UICheckbox>();
+		if (label != null) s += ", text \"" + label.text + "\"";
+		if (slider != null) s += ", value " + slider.sliderValue.ToString("0.00");
+		if (checkbox != null) s += ", " + (checkbox.isChecked ? "checked" : "unchecked");
 		return s;
 	}
 

@@ -41,8 +41,10 @@ namespace UnityEngine
 			get
 			{
 				foreach (GameObject go in GameObject.s_all)
-					if (go.tag == "MainCamera" && go.activeInHierarchy && go.GetComponent<Camera>() != null)
-						return go.GetComponent<Camera>();
+				{
+					Camera camera = go.tag == "MainCamera" && go.activeInHierarchy ? go.GetComponent<Camera>() : null;
+					if (camera != null) return camera;
+				}
 				return null;
 			}
 		}
