@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 
@@ -11,12 +12,15 @@ public static class Program
 
 	public static void Main(string[] args)
 	{
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Scenes.register(Array.IndexOf(args, "--mobile") >= 0);
 		Application.LoadLevel("Logo");
 		Application.runFrame(c_frame);
 		string line;
 		while (Application.isPlaying && (line = Console.ReadLine()) != null)
 			run(line);
+		if (Application.isPlaying)
+			Application.Quit();
 	}
 
 	/// <summary>Follows one typed command, or prints why it can't.</summary>
@@ -80,14 +84,19 @@ public static class Program
 		return s;
 	}
 
-	/// <summary>Generates level N with the scene's level generator and saves it into LevelsXml/FILE.</summary>
+	/// <summary>Generates level N in the level generator's own scene, saves it into LevelsXml/FILE, then loads the scene that was open again.</summary>
 	static void generate(int level, string file)
 	{
-		cLevelGenerator gen = Scenes.levelGenerator();
+		string scene = Application.loadedLevelName;
+		Application.LoadLevel("LevelGenerator");
+		Application.runFrame(c_frame);
+		cLevelGenerator gen = GameObject.Find("LevelGenerator").GetComponent<cLevelGenerator>();
 		gen.createLevel_GenerateNew(level);
 		Application.runFrame(c_frame);
 		Directory.CreateDirectory("LevelsXml");
 		gen.saveLevel(file);
 		Console.WriteLine("Saved LevelsXml/" + file);
+		Application.LoadLevel(scene);
+		Application.runFrame(c_frame);
 	}
 }

@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// Builds the game's three scenes, "Logo", "Menu" and "GenerateLevel", as the scene files would
-/// hold them. Art and sounds are blank placeholders.
+/// hold them, and "LevelGenerator", which holds only the level generator, for the start's `generate`.
+/// Art and sounds are blank placeholders.
 /// </summary>
 public static class Scenes
 {
@@ -16,6 +17,7 @@ public static class Scenes
 		Application.registerScene("Logo", buildLogo);
 		Application.registerScene("Menu", buildMenu);
 		Application.registerScene("GenerateLevel", buildGenerateLevel);
+		Application.registerScene("LevelGenerator", () => levelGenerator());
 	}
 
 	/// <summary>The object at a path of names from a root object, active or not.</summary>
@@ -65,6 +67,7 @@ public static class Scenes
 	static void buildLogo()
 	{
 		add<cLogo>("Logo", null);
+		if (GameObject.Find("Services") != null) return; // kept from the first load, when `generate` loads "Logo" again
 		GameObject services = obj("Services", null);
 		services.AddComponent<cQuitListener>();
 		services.AddComponent<cScreenshoter>();

@@ -26,24 +26,21 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void AGeneratedLevelSavedAndLoadedBackKeepsItsDecorationsAndObstacles()
+	public void AGeneratedLevelSavedAndLoadedBackStandsItsObstaclesOnItsOwnGround()
 	{
 		Play.start("Menu");
 		Directory.SetCurrentDirectory(Application.persistentDataPath);
-		Play.run("generate 5 level05.xml");
-		string[] decor = placed("Decorations"), obstacles = placed("Obstacles");
-		Assert.Contains(decor, d => d.StartsWith("Statue"));
-		Assert.NotEmpty(obstacles);
+		Play.run("generate 25 level25.xml", "generate 5 level05.xml");
+		Assert.True(Play.active("Menu/Main"));
 		Play.start("Menu");
 		Scenes.levelGenerator().createLevel_LoadFromFile(5, false);
-		Assert.Equal(decor, placed("Decorations"));
-		Assert.Equal(obstacles, placed("Obstacles"));
-	}
-
-	static string[] placed(string container)
-	{
-		return GameObject.Find(container).transform.Cast<Transform>()
-			.Select(t => t.name.Replace("(Clone)", string.Empty).Replace("EyeCandies/", string.Empty) + t.position + t.eulerAngles).ToArray();
+		Assert.Contains(GameObject.Find("Decorations").transform.Cast<Transform>(), d => d.name == "Statue(Clone)");
+		Transform[] obstacles = GameObject.Find("Obstacles").transform.Cast<Transform>().ToArray();
+		Assert.NotEmpty(obstacles);
+		foreach (Transform t in obstacles)
+			t.gameObject.SetActive(false);
+		foreach (Transform t in obstacles)
+			Assert.InRange(t.position.y - Physics2D.Raycast(new Vector2(t.position.x, 1000), new Vector2(0, -1), 10000).point.y, -0.5f, 0.5f);
 	}
 
 	[Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -96,6 +97,21 @@ public class MenuTests
 		Assert.Contains("OpenURL: http://www.portal.example/stats/crazy-monster-trucks.html", output.ToString());
 		Assert.False(Application.isPlaying);
 		Assert.True(cBikeGlobal.m_isExitFromMenu);
+	}
+
+	[Fact]
+	public void TheStartReadsNumbersTheSameUnderEveryCultureAndQuitsAtInputsEnd()
+	{
+		Play.start("Menu");
+		CultureInfo.CurrentCulture = new CultureInfo("ru-RU");
+		StringWriter output = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(output);
+		Console.SetIn(new StringReader("wait 3.5"));
+		try { Program.Main(new string[0]); }
+		finally { Console.SetOut(console); }
+		Assert.True(Play.active("Menu/Main"));
+		Assert.EndsWith("OpenURL: http://www.portal.example/stats/crazy-monster-trucks.html" + Environment.NewLine, output.ToString());
 	}
 
 	[Fact]

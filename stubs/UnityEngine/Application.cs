@@ -13,6 +13,8 @@ namespace UnityEngine
 
 		public static bool isPlaying = true;
 
+		public static string loadedLevelName { get; private set; }
+
 		/// <summary>A folder that exists; the host may point it elsewhere.</summary>
 		public static string persistentDataPath
 		{
@@ -55,6 +57,7 @@ namespace UnityEngine
 		{
 			string name = s_levelToLoad;
 			s_levelToLoad = null;
+			loadedLevelName = name;
 			foreach (GameObject go in GameObject.s_all.ToArray())
 				if (go.transform.parent == null && !go.m_keep) Object.destroyNow(go);
 			GameObject.s_loading = true;
