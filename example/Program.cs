@@ -88,6 +88,7 @@ public static class Program
 	static void generate(int level, string file)
 	{
 		string scene = Application.loadedLevelName;
+		Time.timeScale = 1f; // as the game sets it before each scene it loads
 		Application.LoadLevel("LevelGenerator");
 		Application.runFrame(c_frame);
 		cLevelGenerator gen = GameObject.Find("LevelGenerator").GetComponent<cLevelGenerator>();

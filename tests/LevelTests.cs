@@ -44,6 +44,17 @@ public class LevelTests
 	}
 
 	[Fact]
+	public void GeneratingDuringAPausedRaceStartsTheRaceAgainUnpaused()
+	{
+		Play.race();
+		Directory.SetCurrentDirectory(Application.persistentDataPath);
+		Play.run("click UI/PauseButton", "generate 3 level03.xml", "wait 6.5");
+		Vector3 at = Play.racer("Player_").transform.position;
+		Play.run("key UpArrow down", "wait 1");
+		Assert.True(Play.racer("Player_").transform.position.x > at.x + 5);
+	}
+
+	[Fact]
 	public void AGeneratedLevelHoldsItsPhysicsObjectsAboveTheGroundAtThePacksDistances()
 	{
 		Play.start("Menu");
