@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 
@@ -7,6 +8,7 @@ static class Play
 {
 	public static void start(string scene, int progress = 0, bool mobile = false, int level = 1, int bike = 1)
 	{
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
 		cBikeGlobal.saveProgress(progress);
 		foreach (KeyCode k in Enum.GetValues(typeof(KeyCode)))
