@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
+using System.Globalization;
 using System.Xml;
 using System.IO;
 using System.IO.IsolatedStorage;
@@ -69,6 +70,8 @@ public class cLevelGenerator : MonoBehaviour {
         Debug.Log("LOAD LEVEL: " + fileName + " From Resources: " + fromResources);
 
         m_groundPoints = loadLevel(fileName, fromResources);
+        if (m_groundPoints == null)
+            return;
         
 
         m_start.transform.position = new Vector3(m_groundPoints[0].x + 50, m_groundPoints[0].y, 0);
@@ -311,7 +314,7 @@ public class cLevelGenerator : MonoBehaviour {
                 else 
                 {
                     int rid = Random.Range(0, middle.m_obstacles.Length);
-                    while(rid == prevID)
+                    while(rid == prevID && middle.m_obstacles.Length > 1)
                     {
                         rid = Random.Range(0, middle.m_obstacles.Length);
                     }
@@ -476,13 +479,13 @@ public class cLevelGenerator : MonoBehaviour {
         sw.WriteLine("<?xml version='1.0' encoding='windows-1251'?>");
         sw.WriteLine("<data>\n");
 
-        sw.WriteLine("<finishPos x='" +  m_finish.transform.position.x + "' y='" + m_finish.transform.position.y + "' z='" + m_finish.transform.position.z + "' />");
+        sw.WriteLine("<finishPos x='" +  m_finish.transform.position.x.ToString(CultureInfo.InvariantCulture) + "' y='" + m_finish.transform.position.y.ToString(CultureInfo.InvariantCulture) + "' z='" + m_finish.transform.position.z.ToString(CultureInfo.InvariantCulture) + "' />");
         
         
         sw.WriteLine("<landscape>");
         foreach(Vector2 v in m_groundPoints)
         {
-            string item = "<p x = '" +  v.x + "' y='" + v.y + "' />";
+            string item = "<p x = '" +  v.x.ToString(CultureInfo.InvariantCulture) + "' y='" + v.y.ToString(CultureInfo.InvariantCulture) + "' />";
             sw.WriteLine(item);
         }
                 
@@ -494,8 +497,8 @@ public class cLevelGenerator : MonoBehaviour {
         {
             Transform trans = m_obstaclesContainer.transform.GetChild(i);
             string obstStr = "<obst";
-            obstStr += " x='" + trans.position.x + "' y='" + trans.position.y + "' z='" + trans.position.z + "'";
-            obstStr += " ang= '" + (trans.eulerAngles.z) + "'";
+            obstStr += " x='" + trans.position.x.ToString(CultureInfo.InvariantCulture) + "' y='" + trans.position.y.ToString(CultureInfo.InvariantCulture) + "' z='" + trans.position.z.ToString(CultureInfo.InvariantCulture) + "'";
+            obstStr += " ang= '" + trans.eulerAngles.z.ToString(CultureInfo.InvariantCulture) + "'";
             obstStr += " prefab='" + trans.name.Replace("(Clone)", string.Empty) + "'";
             obstStr += "/>";
 
@@ -517,10 +520,10 @@ public class cLevelGenerator : MonoBehaviour {
             }
 
             string obstStr = "<dec";
-            obstStr += " x='" + trans.position.x + "' y='" + trans.position.y + "' z='" + trans.position.z + "'";
-            obstStr += " ang= '" + (trans.eulerAngles.z) + "' scale= '" + (trans.localScale.x) + "'";
+            obstStr += " x='" + trans.position.x.ToString(CultureInfo.InvariantCulture) + "' y='" + trans.position.y.ToString(CultureInfo.InvariantCulture) + "' z='" + trans.position.z.ToString(CultureInfo.InvariantCulture) + "'";
+            obstStr += " ang= '" + trans.eulerAngles.z.ToString(CultureInfo.InvariantCulture) + "' scale= '" + trans.localScale.x.ToString(CultureInfo.InvariantCulture) + "'";
             obstStr += " prefab='" + trans.name.Replace("(Clone)", string.Empty) + "'";
-            obstStr += " sortingOrder='" + sortingOrder + "'";
+            obstStr += " sortingOrder='" + sortingOrder.ToString(CultureInfo.InvariantCulture) + "'";
             obstStr += "/>";
 
             sw.WriteLine(obstStr);
@@ -555,7 +558,7 @@ public class cLevelGenerator : MonoBehaviour {
             {
                 fileReader = new StreamReader("LevelsXml/" + filename + ".xml");
             }
-            catch (FileNotFoundException)
+            catch (IOException)
             {
                 return null;
             }
@@ -582,7 +585,7 @@ public class cLevelGenerator : MonoBehaviour {
         XmlNodeList nodes = xmlDoc.GetElementsByTagName("landscape")[0].ChildNodes;
         foreach (XmlNode n in nodes)
         {
-            Vector2 v = new Vector2(float.Parse(n.Attributes[0].InnerText), float.Parse(n.Attributes[1].InnerText));
+            Vector2 v = new Vector2(float.Parse(n.Attributes[0].InnerText, CultureInfo.InvariantCulture), float.Parse(n.Attributes[1].InnerText, CultureInfo.InvariantCulture));
             path.Add(v);
 
             if (v.y < minPathY)
@@ -609,14 +612,14 @@ public class cLevelGenerator : MonoBehaviour {
         foreach (XmlNode n in decorationNodes)
         {
             Vector3 decorPos = new Vector3();
-            decorPos.x = float.Parse(n.Attributes[0].InnerText);
-            decorPos.y = float.Parse(n.Attributes[1].InnerText);
-            decorPos.z = float.Parse(n.Attributes[2].InnerText);
+            decorPos.x = float.Parse(n.Attributes[0].InnerText, CultureInfo.InvariantCulture);
+            decorPos.y = float.Parse(n.Attributes[1].InnerText, CultureInfo.InvariantCulture);
+            decorPos.z = float.Parse(n.Attributes[2].InnerText, CultureInfo.InvariantCulture);
 
-            float ang = float.Parse(n.Attributes[3].InnerText);
+            float ang = float.Parse(n.Attributes[3].InnerText, CultureInfo.InvariantCulture);
             Vector3 decorEulers = new Vector3(0, 0, ang);
 
-            float scale = float.Parse(n.Attributes[4].InnerText);
+            float scale = float.Parse(n.Attributes[4].InnerText, CultureInfo.InvariantCulture);
             Vector3 decorScale = new Vector3(scale, scale, scale);
 
             int sortingOrder = int.Parse(n.Attributes[6].InnerText);
@@ -646,11 +649,11 @@ public class cLevelGenerator : MonoBehaviour {
         foreach (XmlNode n in obstacleNodes)
         {
             Vector3 obstacleByStructurePosition = new Vector3();
-            obstacleByStructurePosition.x = float.Parse(n.Attributes[0].InnerText);
-            obstacleByStructurePosition.y = float.Parse(n.Attributes[1].InnerText);
-            obstacleByStructurePosition.z = float.Parse(n.Attributes[2].InnerText);
+            obstacleByStructurePosition.x = float.Parse(n.Attributes[0].InnerText, CultureInfo.InvariantCulture);
+            obstacleByStructurePosition.y = float.Parse(n.Attributes[1].InnerText, CultureInfo.InvariantCulture);
+            obstacleByStructurePosition.z = float.Parse(n.Attributes[2].InnerText, CultureInfo.InvariantCulture);
 
-            float ang = float.Parse(n.Attributes[3].InnerText);
+            float ang = float.Parse(n.Attributes[3].InnerText, CultureInfo.InvariantCulture);
             Vector3 eulers = new Vector3(0, 0, ang);
 
             GameObject newObstacle = Instantiate(Resources.Load("Worlds/" +  n.Attributes[4].InnerText)) as GameObject;
@@ -663,9 +666,9 @@ public class cLevelGenerator : MonoBehaviour {
         //FINISH POS!!!
         XmlNode n1 = xmlDoc.GetElementsByTagName("finishPos")[0];
         Vector3 finishPos = new Vector3();
-        finishPos.x = float.Parse(n1.Attributes[0].InnerText);
-        finishPos.y = float.Parse(n1.Attributes[1].InnerText);
-        finishPos.z = float.Parse(n1.Attributes[2].InnerText);
+        finishPos.x = float.Parse(n1.Attributes[0].InnerText, CultureInfo.InvariantCulture);
+        finishPos.y = float.Parse(n1.Attributes[1].InnerText, CultureInfo.InvariantCulture);
+        finishPos.z = float.Parse(n1.Attributes[2].InnerText, CultureInfo.InvariantCulture);
         
         m_finish.transform.position = finishPos;
         

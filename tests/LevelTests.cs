@@ -1,6 +1,8 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Xml;
 using UnityEngine;
 using Xunit;
@@ -23,6 +25,11 @@ public class LevelTests
 		Vector2 a = ground[4], b = ground[5];
 		RaycastHit2D hit = Physics2D.Raycast(new Vector2((a.x + b.x) / 2, 1000), new Vector2(0, -1), 10000);
 		Assert.Equal((a.y + b.y) / 2, hit.point.y, 3);
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE"); // a machine that writes 0,5 reads the file's 0.5 alike
+		Application.LoadLevel("GenerateLevel");
+		Application.runFrame(Program.c_frame);
+		Application.runFrame(Program.c_frame);
+		Assert.Equal(ground, Play.find("LevelGenerator/Terrain").GetComponent<EdgeCollider2D>().points);
 	}
 
 	[Fact]
@@ -30,8 +37,11 @@ public class LevelTests
 	{
 		Play.start("Menu");
 		Directory.SetCurrentDirectory(Application.persistentDataPath);
+		Scenes.levelGenerator().createLevel_LoadFromFile(5, false); // no LevelsXml folder yet
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		Play.run("generate 25 level25.xml", "generate 5 level05.xml");
 		Assert.True(Play.active("Menu/Main"));
+		Scenes.levelGenerator().createLevel_LoadFromFile(6, false); // no such file
 		Play.start("Menu");
 		Scenes.levelGenerator().createLevel_LoadFromFile(5, false);
 		Assert.Contains(GameObject.Find("Decorations").transform.Cast<Transform>(), d => d.name == "Statue(Clone)");
@@ -59,7 +69,8 @@ public class LevelTests
 	{
 		Play.start("Menu");
 		cLevelGenerator gen = Scenes.levelGenerator();
-		gen.createLevel_GenerateNew(3);
+		gen.m_middleObstacles.m_obstacles = new cObstacles[] { gen.m_middleObstacles.m_obstacles[0] };
+		Assert.True(Task.Run(() => gen.createLevel_GenerateNew(12)).Wait(60000), "a group of three or more with one middle prefab");
 		Transform[] objs = GameObject.Find("Physics Objects").transform.Cast<Transform>().ToArray();
 		Assert.True(objs.Length > 5);
 		foreach (Transform t in objs)
