@@ -59,9 +59,8 @@ public class cLevelGenerator : MonoBehaviour {
     /// <summary>
     /// NEW LEVEL API: Создать новый уровень из файла по входному index
     /// </summary>
-    public void createLevel_LoadFromFile(int lvlIndex, bool isFromResourceFolder)
+    public void createLevel_LoadFromFile(int lvlIndex, bool fromResources)
     {
-        bool fromResources = isFromResourceFolder;
         string fileName = "level";
         if (lvlIndex < 10)
             fileName += "0";
@@ -121,11 +120,11 @@ public class cLevelGenerator : MonoBehaviour {
             }
 
             float curDist = Random.Range(minPointDist, maxPointDist);            
-            float curY = Random.Range(0, curAngle) * direction;
-            float curX = curDist * Mathf.Tan(curY * Mathf.PI / 180);
+            float slopeDeg = Random.Range(0, curAngle) * direction;
+            float deltaY = curDist * Mathf.Tan(slopeDeg * Mathf.PI / 180);
 
             newPoint.x = prevPoint.x + curDist;
-            newPoint.y = prevPoint.y + curX;
+            newPoint.y = prevPoint.y + deltaY;
 
             float candyLenght = 20;
 
@@ -332,11 +331,11 @@ public class cLevelGenerator : MonoBehaviour {
                     myWidth = dObst.length;
                 }
 
-                float m_myStartX = x;
-                float m_myEndX = x + myWidth;
+                float startX = x;
+                float endX = x + myWidth;
 
-                RaycastHit2D hitstart = Physics2D.Raycast(new Vector2(m_myStartX, 1000), new Vector2(0, -1), 10000);
-                RaycastHit2D hitend = Physics2D.Raycast(new Vector2(m_myEndX, 1000), new Vector2(0, -1), 10000);
+                RaycastHit2D hitstart = Physics2D.Raycast(new Vector2(startX, 1000), new Vector2(0, -1), 10000);
+                RaycastHit2D hitend = Physics2D.Raycast(new Vector2(endX, 1000), new Vector2(0, -1), 10000);
 
                                 
 
@@ -519,14 +518,14 @@ public class cLevelGenerator : MonoBehaviour {
                 sortingOrder = rend.sortingOrder;
             }
 
-            string obstStr = "<dec";
-            obstStr += " x='" + trans.position.x.ToString(CultureInfo.InvariantCulture) + "' y='" + trans.position.y.ToString(CultureInfo.InvariantCulture) + "' z='" + trans.position.z.ToString(CultureInfo.InvariantCulture) + "'";
-            obstStr += " ang= '" + trans.eulerAngles.z.ToString(CultureInfo.InvariantCulture) + "' scale= '" + trans.localScale.x.ToString(CultureInfo.InvariantCulture) + "'";
-            obstStr += " prefab='" + trans.name.Replace("(Clone)", string.Empty) + "'";
-            obstStr += " sortingOrder='" + sortingOrder.ToString(CultureInfo.InvariantCulture) + "'";
-            obstStr += "/>";
+            string decStr = "<dec";
+            decStr += " x='" + trans.position.x.ToString(CultureInfo.InvariantCulture) + "' y='" + trans.position.y.ToString(CultureInfo.InvariantCulture) + "' z='" + trans.position.z.ToString(CultureInfo.InvariantCulture) + "'";
+            decStr += " ang= '" + trans.eulerAngles.z.ToString(CultureInfo.InvariantCulture) + "' scale= '" + trans.localScale.x.ToString(CultureInfo.InvariantCulture) + "'";
+            decStr += " prefab='" + trans.name.Replace("(Clone)", string.Empty) + "'";
+            decStr += " sortingOrder='" + sortingOrder.ToString(CultureInfo.InvariantCulture) + "'";
+            decStr += "/>";
 
-            sw.WriteLine(obstStr);
+            sw.WriteLine(decStr);
         }
         sw.WriteLine("</decor>\n");
 
@@ -599,10 +598,6 @@ public class cLevelGenerator : MonoBehaviour {
         Vector3 bgPos = m_background.transform.position;
         bgPos.y = minPathY;
         m_background.transform.position = bgPos;
-
-        Vector3 bgPos2 = m_background.transform.position;
-        bgPos2.y = minPathY;
-        m_background.transform.position = bgPos2;
         
         //DECORATIONS!!!!
         m_decorContainer = new GameObject();
@@ -648,16 +643,16 @@ public class cLevelGenerator : MonoBehaviour {
         XmlNodeList obstacleNodes = xmlDoc.GetElementsByTagName("obstacles")[0].ChildNodes;
         foreach (XmlNode n in obstacleNodes)
         {
-            Vector3 obstacleByStructurePosition = new Vector3();
-            obstacleByStructurePosition.x = float.Parse(n.Attributes[0].InnerText, CultureInfo.InvariantCulture);
-            obstacleByStructurePosition.y = float.Parse(n.Attributes[1].InnerText, CultureInfo.InvariantCulture);
-            obstacleByStructurePosition.z = float.Parse(n.Attributes[2].InnerText, CultureInfo.InvariantCulture);
+            Vector3 obstaclePos = new Vector3();
+            obstaclePos.x = float.Parse(n.Attributes[0].InnerText, CultureInfo.InvariantCulture);
+            obstaclePos.y = float.Parse(n.Attributes[1].InnerText, CultureInfo.InvariantCulture);
+            obstaclePos.z = float.Parse(n.Attributes[2].InnerText, CultureInfo.InvariantCulture);
 
             float ang = float.Parse(n.Attributes[3].InnerText, CultureInfo.InvariantCulture);
             Vector3 eulers = new Vector3(0, 0, ang);
 
             GameObject newObstacle = Instantiate(Resources.Load("Worlds/" +  n.Attributes[4].InnerText)) as GameObject;
-            newObstacle.transform.position = obstacleByStructurePosition;
+            newObstacle.transform.position = obstaclePos;
             newObstacle.transform.eulerAngles = eulers;
             newObstacle.transform.parent = m_obstaclesContainer.transform;           
         }
@@ -693,13 +688,13 @@ public class cLevelGenerator : MonoBehaviour {
         }
 
         res.levelLength = lineInterpolate(minDiff, 800, maxDiff, 1500, curDiff);
-        int munDiff = curDiff;
-        if (munDiff > 20)
-            munDiff = 20;
+        int groundDiff = curDiff;
+        if (groundDiff > 20)
+            groundDiff = 20;
 
-        res.minDist = lineInterpolate(minDiff, 10, maxDiff, 30, munDiff);
-        res.maxDist = lineInterpolate(minDiff, 20, maxDiff, 40, munDiff);
-        res.ang = lineInterpolate(minDiff, 7, maxDiff, 30, munDiff);
+        res.minDist = lineInterpolate(minDiff, 10, maxDiff, 30, groundDiff);
+        res.maxDist = lineInterpolate(minDiff, 20, maxDiff, 40, groundDiff);
+        res.ang = lineInterpolate(minDiff, 7, maxDiff, 30, groundDiff);
         
         //OBSTACLES!
         int obstDiff = curDiff;
