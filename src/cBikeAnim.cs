@@ -18,14 +18,12 @@ public class cBikeAnim : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 	
-		int _num = m_spriteIndex;
-
 		m_sprites = new Sprite[21];
 		
 		for(int i = 0; i < 21; i ++)
 		{
 			// For example, index 1 and frame 7 give "Bikes/b1/b1_0007".
-			string _name = "Bikes/b" + _num + "/b" + _num + "_00";
+			string _name = "Bikes/b" + m_spriteIndex + "/b" + m_spriteIndex + "_00";
 			if(i < 10)
 			{
 				_name += "0" + i;

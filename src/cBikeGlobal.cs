@@ -96,10 +96,10 @@ public class cBikeGlobal
 		StreamReader sr = null;
 		try {
 			sr = new StreamReader (url);
-		} catch (FileNotFoundException e) {
+		} catch (FileNotFoundException) {
 			saveProgress (0);
 			return 0;
-		} catch (System.IO.IsolatedStorage.IsolatedStorageException StorageException) {
+		} catch (System.IO.IsolatedStorage.IsolatedStorageException) {
 			saveProgress (0);
 			return 0;
 		}
@@ -117,8 +117,7 @@ public class cBikeGlobal
 		XmlNodeList levelContentNodes = xml.GetElementsByTagName ("levelsEnded");
 		// Only the first levelsEnded element is read. A missing element or non-numeric text
 		// throws.
-		int pr = int.Parse (levelContentNodes [0].InnerText);
-		return pr;
+		return int.Parse (levelContentNodes [0].InnerText);
 		
 	}
 }

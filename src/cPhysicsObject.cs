@@ -16,7 +16,7 @@ public class cPhysicObjectPack
     public float m_minDist = 2;
     public float m_maxDist = 5;
 
-    //PLAN: create probability array by obejcts with sum is 1;
+    //Create probability array by obejcts with sum is 1;
     //All weigths is normanized to 1.
     //Get random object with probability;
 

@@ -14,7 +14,6 @@ public class cRacerHuman : cRacer {
 
 		float _vert= Input.GetAxis("Vertical");
 		float _hor = Input.GetAxis("Horizontal");
-		float _jump= Input.GetAxis("Jump");
 
 		// On mobile, up/down buttons drive the lean axis and right/left drive throttle, replacing
 		// the keyboard axes.

@@ -122,7 +122,6 @@ namespace UnityEngine
 		{
 			if (axisName == "Vertical") return axis(KeyCode.W, KeyCode.UpArrow) - axis(KeyCode.S, KeyCode.DownArrow);
 			if (axisName == "Horizontal") return axis(KeyCode.D, KeyCode.RightArrow) - axis(KeyCode.A, KeyCode.LeftArrow);
-			if (axisName == "Jump") return axis(KeyCode.Space, KeyCode.Space);
 			return 0f;
 		}
 
