@@ -296,16 +296,16 @@ public class cGame : MonoBehaviour
             }
 
             //update gui icon pos
-            float gind = (m_racers[i].transform.position.x - m_lvlGenerator.getStartX()) / (m_lvlGenerator.getEndX() - m_lvlGenerator.getStartX());
-            if (gind < 0f) gind = 0f;
-            if (gind > 1f) gind = 1f;
+            float progress = (m_racers[i].transform.position.x - m_lvlGenerator.getStartX()) / (m_lvlGenerator.getEndX() - m_lvlGenerator.getStartX());
+            if (progress < 0f) progress = 0f;
+            if (progress > 1f) progress = 1f;
 
             Vector3 indPos = m_racerMarkersUI[i].transform.localPosition;
-            indPos.x = lineInterpolate(0f, 0f, 1f, 448f, gind);
+            indPos.x = lineInterpolate(0f, 0f, 1f, 448f, progress);
 
             m_racerMarkersUI[i].transform.localPosition = indPos;
 
-            if (i == playerID) m_progressBar.sliderValue = gind;
+            if (i == playerID) m_progressBar.sliderValue = progress;
 
         }
         
