@@ -286,7 +286,7 @@ public class cGame : MonoBehaviour
 
                 m_racers[i] = createBike(pos, spriteIndex, isHuman, name, bikeParams);
 
-                if (i == 0)
+                if (i == playerID)
                 {
                     //play die sound
                     m_ramSndSource.clip = m_dieSounds[Random.Range(0, m_dieSounds.Length)];
@@ -311,7 +311,7 @@ public class cGame : MonoBehaviour
         
         m_placeLabel.text = m_playerPlace + "/" + m_racers.Length;
 
-        m_nitroBar.sliderValue = m_racers[0].m_racer.m_nitro;
+        m_nitroBar.sliderValue = m_racers[playerID].m_racer.m_nitro;
 
 
         if (Input.GetKeyDown(KeyCode.Escape))
@@ -535,7 +535,7 @@ public class cGame : MonoBehaviour
         bp.m_maxSpeed = lineInterpolate(0f, maxMaxSpeed, numRacers -1, minMaxSpeed, racerID);
         bp.m_minSpeed = bp.m_maxSpeed * (0.7f + racerID * 0.01f);
 
-        bp.m_acc = 50f * (0.8f + racerID * 0.02f);
+        bp.m_acc = m_playerAcc * (0.8f + racerID * 0.02f);
 
         return bp;
     }

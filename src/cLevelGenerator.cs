@@ -173,7 +173,7 @@ public class cLevelGenerator : MonoBehaviour {
         generateObstacles(groundPoints, m_slopesObstacles, m_middleObstacles, m_singleObstacles, dif);
         generatePhysicsObjects(groundPoints, m_physicsObjects, dif);
 
-        m_start.transform.position = new Vector3(groundPoints[0].x + 50, groundPoints[0].y, 0);
+        m_start.transform.position = new Vector3(groundPoints[0].x + firstLineLength, groundPoints[0].y, 0);
                
         return groundPoints;
     }
