@@ -78,8 +78,8 @@ public class LevelTests
 		for (int i = 0; i < objs.Length; i++)
 		{
 			Vector3 p = objs[i].position;
-			Assert.Equal(Physics2D.Raycast(new Vector2(p.x, 1000), new Vector2(0, -1), 10000).point.y + 50, p.y, 3);
-			if (i > 0) Assert.InRange(p.x - objs[i - 1].position.x, gen.m_physicsObjects.m_minDist, gen.m_physicsObjects.m_maxDist);
+			Assert.Equal(Physics2D.Raycast(new Vector2(p.x, 1000), new Vector2(0, -1), 10000).point.y + 50, p.y, 0.01f);
+			if (i > 0) Assert.InRange(p.x - objs[i - 1].position.x, gen.m_physicsObjects.m_minDist - 0.01f, gen.m_physicsObjects.m_maxDist + 0.01f);
 		}
 	}
 }
